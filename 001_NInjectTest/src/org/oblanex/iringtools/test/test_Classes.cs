@@ -36,7 +36,7 @@ namespace org.oblanex.iringtools.test
     [NHibernate.Mapping.Attributes.SetAttribute(0, Lazy = NHibernate.Mapping.Attributes.CollectionLazy.True, Inverse = true, Cascade = "all-delete-orphan")]
     [NHibernate.Mapping.Attributes.KeyAttribute(1, Column = "custId")]
     [NHibernate.Mapping.Attributes.OneToManyAttribute(2, Class = "org.oblanex.iringtools.test.Order, IRINGAdapter")]
-    public virtual Iesi.Collections.Generic.ISet<Order> OrderList { get; set; }
+    public virtual ISet<Order> OrderList { get; set; }
   }
 
   [NHibernate.Mapping.Attributes.ClassAttribute(Name = "org.oblanex.iringtools.test.Order, IRINGAdapter", Table = "orders", Lazy = true)]
@@ -49,7 +49,7 @@ namespace org.oblanex.iringtools.test
     [NHibernate.Mapping.Attributes.PropertyAttribute(Name = "Number", Column = "number")]
     public virtual int Number { get; set; }
     
-    [NHibernate.Mapping.Attributes.PropertyAttribute(Name = "CustomerId", Column = "custId")]
+    [NHibernate.Mapping.Attributes.PropertyAttribute(Name = "CustomerId", Column = "custId", Insert = false, Update = false)]
     public virtual int CustomerId { get; set; }
     
     [NHibernate.Mapping.Attributes.ManyToOneAttribute(Column = "custId")]

@@ -65,7 +65,7 @@ namespace NInjectTest
       {
         ITransaction transaction = session.BeginTransaction();
 
-        if (session.GetIdentifier(graph) != null)
+        if (session.SessionFactory.GetClassMetadata(typeof(T)).GetIdentifier(graph) != null)
         {
           session.Save(graph);
         }
@@ -94,7 +94,7 @@ namespace NInjectTest
 
         foreach (T graph in graphs)
         {
-          if (session.GetIdentifier(graph) != null)
+          if (session.SessionFactory.GetClassMetadata(typeof(T)).GetIdentifier(graph) != null)
           {
             session.Save(graph);
           }

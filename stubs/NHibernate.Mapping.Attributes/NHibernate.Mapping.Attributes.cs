@@ -12,9 +12,7 @@ namespace NHibernate.Mapping.Attributes
 {
   public enum CollectionLazy
   {
-    True,
-    False,
-    Extra
+    True
   }
 
   /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using IRINGAdapter;
 using NInjectTest;
 using org.oblanex.iringtools.test;
@@ -38,6 +39,10 @@ namespace Tests
       dataLayer.Post(loaded);
 
       Assert.Equal('m', NewSession().Get<ComplexNumber, ComplexNumberId>(id).Unit);
+
+      // One that has a row is updated from a session that never loaded it.
+      NewSession().Post(new ComplexNumber { Id = id, Unit = 'n' });
+      Assert.Equal('n', NewSession().Get<ComplexNumber, ComplexNumberId>(id).Unit);
     }
 
     [Fact]
@@ -48,6 +53,11 @@ namespace Tests
       NewSession().PostList(new List<Person> { person });
 
       Assert.Contains(service.GetList<Customer>(appName), c => c.Login == person.Customer.Login && c.Id == person.Id);
+
+      // A session that holds no Person updates one that has a row.
+      service.GetList<ComplexNumber>(appName);
+      new DataLayer(null).PostList(new List<Person> { new Person { Id = person.Id, Name = "Ada Lovelace" } });
+      Assert.Equal("Ada Lovelace", service.GetList<Person>(appName).Single(p => p.Id == person.Id).Name);
     }
   }
 }

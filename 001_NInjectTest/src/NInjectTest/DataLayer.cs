@@ -1,6 +1,7 @@
 using System;
 using NHibernate;
 using NHibernate.Cfg;
+using NHibernate.Engine;
 using System.Linq;
 using System.Collections.Generic;
 
@@ -65,7 +66,7 @@ namespace NInjectTest
       {
         ITransaction transaction = session.BeginTransaction();
 
-        if (session.SessionFactory.GetClassMetadata(typeof(T)).GetIdentifier(graph) != null)
+        if (ForeignKeys.IsTransientSlow(typeof(T).FullName, graph, session.GetSessionImplementation()))
         {
           session.Save(graph);
         }
@@ -94,7 +95,7 @@ namespace NInjectTest
 
         foreach (T graph in graphs)
         {
-          if (session.SessionFactory.GetClassMetadata(typeof(T)).GetIdentifier(graph) != null)
+          if (ForeignKeys.IsTransientSlow(typeof(T).FullName, graph, session.GetSessionImplementation()))
           {
             session.Save(graph);
           }

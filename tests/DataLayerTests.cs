@@ -40,9 +40,12 @@ namespace Tests
 
       Assert.Equal('m', NewSession().Get<ComplexNumber, ComplexNumberId>(id).Unit);
 
-      // One that has a row is updated from a session that never loaded it.
+      // One that has a row is updated from a session that never loaded it; a new session closes
+      // the one before, so a proxy from there no longer loads.
       NewSession().Post(new ComplexNumber { Id = id, Unit = 'n' });
+      ComplexNumber unread = NewSession().Get<ComplexNumber, ComplexNumberId>(id);
       Assert.Equal('n', NewSession().Get<ComplexNumber, ComplexNumberId>(id).Unit);
+      Assert.Throws<NHibernate.LazyInitializationException>(() => unread.Unit);
     }
 
     [Fact]

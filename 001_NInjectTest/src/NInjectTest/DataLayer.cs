@@ -11,7 +11,7 @@ namespace NInjectTest
   {
     /// <summary>
     /// This is shared by all instances, so every DataLayer uses the session opened by the most
-    /// recent constructor.
+    /// recent constructor; the session it replaces is closed with its factory.
     /// </summary>
     private static ISession session;
 
@@ -23,6 +23,11 @@ namespace NInjectTest
       if (config != null)
       {
         ISessionFactory sessionFactory = config.BuildSessionFactory();
+        if (session != null)
+        {
+          session.Close();
+          session.SessionFactory.Close();
+        }
         session = sessionFactory.OpenSession();
       }
     }

@@ -69,7 +69,7 @@ namespace NInjectTest
 
       try 
       {
-        ITransaction transaction = session.BeginTransaction();
+        using ITransaction transaction = session.BeginTransaction();
 
         if (ForeignKeys.IsTransientSlow(typeof(T).FullName, graph, session.GetSessionImplementation()))
         {
@@ -96,7 +96,7 @@ namespace NInjectTest
       try
       {
         // All graphs are committed together in one transaction.
-        ITransaction transaction = session.BeginTransaction();
+        using ITransaction transaction = session.BeginTransaction();
 
         foreach (T graph in graphs)
         {

@@ -15,7 +15,7 @@ namespace Tests
 {
   public class AdapterServiceTests
   {
-    // The one setting for the database; its default is the one that 001_NInjectTest/database.sh makes.
+    // The one setting for the database; its default is the one that NInjectTest/database.sh makes.
     public static readonly string ConnectionString = Environment.GetEnvironmentVariable("IRING_CONNECTION_STRING")
       ?? "Server=localhost;Database=iring;User Id=iring;Password=iring";
 

@@ -10,7 +10,7 @@ namespace Tests
         [Fact]
         public void MainFillsTheStoreAndPrintsItsCount()
         {
-            MethodInfo main = Assembly.Load("002_Semweb").GetType("Semweb.Program")
+            MethodInfo main = Assembly.Load("SemwebConsole").GetType("Semweb.Program")
                 .GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
             StringWriter output = new StringWriter();
             TextWriter consoleOut = Console.Out;

@@ -1,5 +1,5 @@
 // A small working replacement for NHibernate.Mapping.Attributes, with only the attributes and members
-// that 001_NInjectTest uses: HbmSerializer writes the mapping document that the attributes describe.
+// that NInjectTest uses: HbmSerializer writes the mapping document that the attributes describe.
 using System;
 using System.Collections.Generic;
 using System.IO;

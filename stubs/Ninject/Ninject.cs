@@ -1,5 +1,5 @@
 // A small working replacement for the Ninject container, with only the members that
-// 001_NInjectTest calls: a kernel that keeps its bindings and resolves them by type and name.
+// NInjectTest calls: a kernel that keeps its bindings and resolves them by type and name.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// A small working replacement for the SemWeb library, with only the members that 002_Semweb calls.
+// A small working replacement for the SemWeb library, with only the members that Semweb calls.
 // Store.Create stands in for every store spec (the program names SQL Server, which can't run here)
 // with a store that keeps its statements in memory.
 using System;

@@ -1,4 +1,4 @@
--- The tables that the mapped classes of 001_NInjectTest name, for MySQL or MariaDB.
+-- The tables that the mapped classes of NInjectTest name, for MySQL or MariaDB.
 DROP TABLE IF EXISTS orders, customers, persons, complexNumbers;
 
 CREATE TABLE complexNumbers (

@@ -29,10 +29,10 @@ namespace Semweb
             Statement statement3 = new Statement(c1, defClassPredicate, o1);
             Statement statement4 = new Statement(c2, defClassPredicate, o1);
 
-            string defeInstancePredicate = "http://dm.rdlfacade.org/data#instance";
+            string defInstancePredicate = "http://dm.rdlfacade.org/data#instance";
             Entity o2 = new Entity("http://www.example.com/data#id__STG-C104001-02-09");
-            Statement statement5 = new Statement(c1, defeInstancePredicate, o2);
-            Statement statement6 = new Statement(c2, defeInstancePredicate, o2);
+            Statement statement5 = new Statement(c1, defInstancePredicate, o2);
+            Statement statement6 = new Statement(c2, defInstancePredicate, o2);
 
             string startDatePredicate = "http://tpl.rdlfacade.org/data#startDateTime";
             Literal startDateTime = new Literal("08/04/2009 12:00 PM EST", null, "http://www.w3.org/2001/XMLSchema#dateTime");
@@ -63,7 +63,7 @@ namespace Semweb
             Statement statementBuilder1 = new Statement(variable, defClassPredicate, o1);
             builder.AddGraphStatement(statementBuilder1);
 
-            Statement statementBuilder2 = new Statement(variable, defeInstancePredicate, o2);
+            Statement statementBuilder2 = new Statement(variable, defInstancePredicate, o2);
             builder.AddGraphStatement(statementBuilder2);
 
             QueryResultBuffer buffer = new QueryResultBuffer();
@@ -71,11 +71,11 @@ namespace Semweb
             // instance o2; both c1 and c2 qualify.
             builder.Run(store, buffer);
 
-            Variable variableStartDateTime = new Variable("endDateTime");
+            Variable variableEndDateTime = new Variable("endDateTime");
             // The end-date pattern joins on the same variable "c", so this second run matches only
             // subjects that also have an end date; here that is c1 alone, since c2 has no end-date
             // statement.
-            Statement statementBuilder3 = new Statement(variable, endDatePredicate, variableStartDateTime);
+            Statement statementBuilder3 = new Statement(variable, endDatePredicate, variableEndDateTime);
             builder.AddGraphStatement(statementBuilder3);
 
             // A fresh buffer keeps the second query's results apart from the first; the builder

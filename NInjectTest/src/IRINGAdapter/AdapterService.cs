@@ -94,15 +94,15 @@ namespace IRINGAdapter
         config.AddInputStream(ms);
         ms.Close();
 
-        DataLayerProvider p = new DataLayerProvider();
-        p.Configuration = config;
+        DataLayerProvider dataLayerProvider = new DataLayerProvider();
+        dataLayerProvider.Configuration = config;
 
         // Names count up per service instance: the first call returns "app1", the second "app2".
         // The counter lives only in memory, so a new AdapterService starts again at "app1".
         string appName = "app" + ++appCount;
         // Each name gets its own provider holding this configuration. GetList resolves the data
         // layer by this name.
-        kernel.Bind<IDataLayer>().ToProvider(p).InRequestScope().Named(appName);
+        kernel.Bind<IDataLayer>().ToProvider(dataLayerProvider).InRequestScope().Named(appName);
 
         // The dictionary is stored under the returned name, for example Repository\app1.xml.
         Utility.Write<DatabaseDictionary>(dbDictionary, string.Format(appPath + @"\Repository\{0}.xml", appName), true);

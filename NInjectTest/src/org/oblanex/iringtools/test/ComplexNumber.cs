@@ -28,12 +28,8 @@ namespace org.oblanex.iringtools.test
 
     public override int GetHashCode()
     {
-      int hashCode = 0;
-      
       // The hash is the sum of both parts, so (1,2) and (2,1) share a hash code but are not equal.
-      hashCode = Real.GetHashCode() + Imaginary.GetHashCode();
-
-      return hashCode;
+      return Real.GetHashCode() + Imaginary.GetHashCode();
     }
   }
 
